@@ -1,0 +1,152 @@
+using UnityEngine;
+public class UIGameManager : MonoBehaviour {
+
+    public GameObject PauseMenu;
+    public GameObject btn_Pause;
+    public GameObject LevelFailedMenu;
+    public UnityEngine.UI.Text LevelFailedText;
+	public GameObject levelCompleteMenu;
+	public GameObject Speed;
+	public GameObject Coin;
+    public GameObject LoadingBar;
+    public AudioClip ClickedSound;
+	public static bool Ads = true;	
+	
+	bool  once =true;
+
+	void Start () {
+		
+		once=true;
+
+        PauseMenu.SetActive(false);
+        LevelFailedMenu.SetActive(false);
+        levelCompleteMenu.SetActive(false);
+        LoadingBar.SetActive(false);
+		AdsManager.ShowBanner ();
+		
+		
+    }
+
+
+	void Update () {
+		
+		
+		// Escape toggles pause only while the level-failed menu is hidden.
+		if(Input.GetKeyUp(KeyCode.Escape) && !PauseMenu.active && !LevelFailedMenu.active)
+		{
+
+			OnPause();
+		}
+		else if(Input.GetKeyUp(KeyCode.Escape) && PauseMenu.active && !LevelFailedMenu.active)
+		{
+			
+			OnResume();
+		}
+
+		// once keeps this block to the first frame the level is failed. Start sets it back to true
+		// on each scene load.
+		if(CollisionDetection.isLevelFailed && once){
+			
+			once=false;
+			AudioListener.pause= true;
+			Speed.SetActive (false);
+			Coin.SetActive (false);
+			btn_Pause.SetActive (false);
+			LevelFailedMenu.SetActive(true);
+			// GetInt returns 0 when no "score" key has been saved.
+			LevelFailedText.text = PlayerPrefs.GetInt("score").ToString();
+			touchscreen.keyboardInput=false;
+		}
+	}
+	
+	public void OnPause()
+	{
+        audio.PlayOneShot(ClickedSound);
+
+		Speed.SetActive (false);
+		Coin.SetActive (false);
+		btn_Pause.SetActive (false);
+		PauseMenu.SetActive(true);
+
+        AudioListener.pause = true;
+		touchscreen.keyboardInput=false;
+		
+		// Time.timeScale drops to 0 only after this half-second delay. Invoke counts scaled time,
+		// which is still 1 here, so the delay runs out.
+		Invoke("stop",0.5f);
+		
+	}
+	void stop()
+	{
+		Time.timeScale = 0;
+	}
+	public void OnResume()
+	{
+        audio.PlayOneShot(ClickedSound);
+		
+		Time.timeScale = 1;
+		Speed.SetActive (true);
+		Coin.SetActive (true);
+		btn_Pause.SetActive (true);
+		PauseMenu.SetActive(false);
+
+        AudioListener.pause = false;
+		touchscreen.keyboardInput=true;	  
+		
+		
+		
+	}
+	
+	public void OnRestart()
+	{
+		AdsManager.ShowAdmobInterstitial ();
+		LoadingBar.SetActive(true);
+		StartCoroutine("showAdCoroutine",5f);
+	}
+	public void failedOnRestart()
+	{
+		AdsManager.ShowUnityInterstitial ();
+		LoadingBar.SetActive(true);
+		StartCoroutine("showAdCoroutine",5f);
+		
+	}
+	
+	
+	public void showAdCoroutine()
+	{
+		print ("showad call");
+		audio.PlayOneShot(ClickedSound);
+		Application.LoadLevel(Application.loadedLevelName);
+		// timeScale is static and survives the scene load, so this undoes a pause that set it to
+		// 0.
+		Time.timeScale = 1;		
+	}
+	
+	
+	public void OnLevels()
+	{
+        audio.PlayOneShot(ClickedSound);
+        Application.LoadLevel(2);
+	}
+	
+	public void OnExit()
+	{
+		AdsManager.ShowAdmobInterstitial ();
+		LoadingBar.SetActive(true);
+		StartCoroutine("startScene",5f);
+	}
+	public void failedOnExit()
+	{
+		AdsManager.ShowUnityInterstitial ();
+		LoadingBar.SetActive(true);
+		StartCoroutine("startScene",5f);
+	}
+	void startScene()
+	{
+		print ("main menu scene");
+		audio.PlayOneShot(ClickedSound);
+		Application.LoadLevel(0);
+	}
+	
+	
+}
