@@ -51,6 +51,8 @@ public class GameGUI : MonoBehaviour
 
     public virtual void Start()
     {
+        GameControl.ResetGameData();
+
         once = false;
 
         w = Screen.width;
@@ -180,11 +182,15 @@ public class GameGUI : MonoBehaviour
         backup_color.a = alpha;
         GUI.color = backup_color;
 
+        // The run ends when the level fails.
+        if (CollisionDetection.isLevelFailed)
+            ShowDialog = true;
+
         if (ShowDialog)
         {
             ShowHUD = false;
 
-            int maxbest = 0;
+            int maxbest = PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY);
 
             int current = GameControl.score;
 
@@ -217,6 +223,7 @@ public class GameGUI : MonoBehaviour
                 if (once == false)
                 {
                     once = true;
+                    PlayerPrefs.SetInt(GameControl.BEST_SCORE_KEY, Mathf.Max(maxbest, current));
                     SaveCoins();
                 }
 
