@@ -207,6 +207,11 @@ public class MainMenuScript : MonoBehaviour
 				Application.LoadLevel (1);
 			}
 			
+			if (GUI.Button (AboutBtnRect.rect, " ", AboutBtnStyle)) {
+				this.audio.Play ();
+				showAbout = true;
+			}
+
 			if (GUI.Button (RateBtnRect.rect, " ", RateBtnStyle)) {
 				this.audio.Play ();
 			}
