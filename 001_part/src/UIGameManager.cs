@@ -127,6 +127,7 @@ public class UIGameManager : MonoBehaviour {
 	{
         audio.PlayOneShot(ClickedSound);
         Application.LoadLevel(2);
+		Time.timeScale = 1;
 	}
 	
 	public void OnExit()
@@ -146,6 +147,8 @@ public class UIGameManager : MonoBehaviour {
 		print ("main menu scene");
 		audio.PlayOneShot(ClickedSound);
 		Application.LoadLevel(0);
+		// Undoes a pause here too, or the next scenes stand still.
+		Time.timeScale = 1;
 	}
 	
 	
