@@ -36,8 +36,8 @@ public class BikeSelectionTests : World {
 		Assert.Equal(18, Drawn("Frame1").screen.y, 0.5f);
 		Assert.NotNull(Drawn("Circular_Menu"));
 		Transform camera = Find("Main Camera").transform;
-		Vector3 toBike = (bike.transform.position + Vector3.up - camera.position).normalized;
-		Assert.True(Vector3.Dot(camera.TransformDirection(Vector3.forward), toBike) > 0.999f);
+		Vector3 toBike = bike.transform.position + Vector3.up - camera.position, forward = camera.TransformDirection(Vector3.forward);
+		Assert.True(forward.x * toBike.x + forward.y * toBike.y + forward.z * toBike.z > 0.999f * toBike.magnitude);
 		NoErrors();
 	}
 

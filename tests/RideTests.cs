@@ -199,7 +199,7 @@ public class RideTests : World {
 		Assert.Equal(player.position.z - 10, camera.position.z, 0.01f);
 		Assert.Equal(player.position.x, camera.position.x, 0.01f);
 		Assert.InRange(camera.position.y, 4.5f, 5);
-		Vector3 ahead = (player.position + new Vector3(0, 4, 20) - camera.position).normalized;
-		Assert.True(Vector3.Dot(camera.TransformDirection(Vector3.forward), ahead) > 0.999f);
+		Vector3 ahead = player.position + new Vector3(0, 4, 20) - camera.position, forward = camera.TransformDirection(Vector3.forward);
+		Assert.True(forward.x * ahead.x + forward.y * ahead.y + forward.z * ahead.z > 0.999f * ahead.magnitude);
 	}
 }

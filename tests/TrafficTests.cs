@@ -122,7 +122,7 @@ public class TrafficTests : World {
 		Engine.Step();
 		Assert.Equal(0, ai.FrontRightWheel.motorTorque);
 		Assert.Equal(10, ai.FrontRightWheel.brakeTorque);
-		body.velocity = Vector3.zero;
+		body.velocity = new Vector3(0, 0, 0);
 		Engine.Step();
 		ai.setSpeed(true);
 		Assert.Equal(30, ai.FrontLeftWheel.brakeTorque);

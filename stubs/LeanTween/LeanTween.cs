@@ -15,7 +15,7 @@ public class LTRect {
 
 	public LTRect (float x, float y, float width, float height) { value = new Rect(x, y, width, height); }
 
-	public Rect rect { get { return value; } set { this.value = value; } }
+	public Rect rect { get { return value; } internal set { this.value = value; } }
 }
 
 public class LTDescr {

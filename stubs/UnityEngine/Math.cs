@@ -17,19 +17,18 @@ namespace UnityEngine {
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3 (float x, float y) : this(x, y, 0) { }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+		internal static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		internal static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		internal Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static Vector3 Cross (Vector3 a, Vector3 b) {
+		internal static Vector3 Cross (Vector3 a, Vector3 b) {
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
-		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -117,7 +116,7 @@ namespace UnityEngine {
 			return new Quaternion(q.X, q.Y, q.Z, q.W).Normalized();
 		}
 
-		public static Quaternion Inverse (Quaternion q) {
+		internal static Quaternion Inverse (Quaternion q) {
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
@@ -149,13 +148,13 @@ namespace UnityEngine {
 
 		public static Matrix4x4 identity { get { return new Matrix4x4 { m = N.Matrix4x4.Identity }; } }
 
-		public Matrix4x4 inverse {
+		internal Matrix4x4 inverse {
 			get { N.Matrix4x4 i; N.Matrix4x4.Invert(m, out i); return new Matrix4x4 { m = i }; }
 		}
 
 		public static Matrix4x4 operator * (Matrix4x4 a, Matrix4x4 b) { return new Matrix4x4 { m = b.m * a.m }; }
 
-		public Vector3 MultiplyPoint (Vector3 p) {
+		internal Vector3 MultiplyPoint (Vector3 p) {
 			N.Vector3 r = N.Vector3.Transform(new N.Vector3(p.x, p.y, p.z), m);
 			return new Vector3(r.X, r.Y, r.Z);
 		}
@@ -174,7 +173,7 @@ namespace UnityEngine {
 		public Rect (float x, float y, float width, float height) {
 			this.x = x; this.y = y; this.width = width; this.height = height;
 		}
-		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
+		internal bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 		public override string ToString () {
 			return string.Format(CultureInfo.InvariantCulture, "({0:0.#}, {1:0.#}, {2:0.#}, {3:0.#})", x, y, width, height);
 		}
@@ -191,14 +190,14 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float Deg2Rad = (float)(Math.PI / 180);
-		public const float Rad2Deg = (float)(180 / Math.PI);
+		internal const float Deg2Rad = (float)(Math.PI / 180);
+		internal const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs (float f) { return Math.Abs(f); }
 		public static int Max (int a, int b) { return Math.Max(a, b); }
 		// Math.Round, like Unity: halves go to the even neighbour.
 		public static float Round (float f) { return (float)Math.Round(f); }
-		public static float Clamp01 (float t) { return Math.Clamp(t, 0f, 1f); }
-		public static float Repeat (float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+		internal static float Clamp01 (float t) { return Math.Clamp(t, 0f, 1f); }
+		internal static float Repeat (float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float LerpAngle (float a, float b, float t) {
 			float delta = Repeat(b - a, 360);

@@ -57,8 +57,6 @@ namespace UnityEngine {
 				Clone(child.gameObject, copy.transform, map);
 			return copy;
 		}
-
-		public override string ToString () { return name; }
 	}
 
 	public sealed class GameObject : Object {
@@ -73,7 +71,7 @@ namespace UnityEngine {
 		}
 
 		public bool activeSelf { get { return activeSelfValue; } }
-		public bool activeInHierarchy {
+		internal bool activeInHierarchy {
 			get { return activeSelfValue && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -189,10 +187,7 @@ namespace UnityEngine {
 			}
 		}
 
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 

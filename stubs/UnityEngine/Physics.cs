@@ -17,8 +17,7 @@ namespace UnityEngine {
 		public Vector3 velocity;
 		public Vector3 centerOfMass;
 		public RigidbodyConstraints constraints;
-		public bool sleeping;
-		public void Sleep () { sleeping = true; }
+		public void Sleep () { }
 	}
 
 	public class Collider : Component { }
@@ -29,7 +28,6 @@ namespace UnityEngine {
 
 		internal struct Box {
 			public Vector3 min, max;
-			public Vector3 center { get { return (min + max) * 0.5f; } }
 			public bool Overlaps (Box o) {
 				return min.x < o.max.x && o.min.x < max.x && min.y < o.max.y && o.min.y < max.y && min.z < o.max.z && o.min.z < max.z;
 			}
@@ -52,36 +50,31 @@ namespace UnityEngine {
 		public float motorTorque, brakeTorque, steerAngle;
 		public float rpm;
 		public WheelHit groundHit;
-		public bool isGrounded = true;
 
 		public bool GetGroundHit (out WheelHit hit) {
 			hit = groundHit;
-			return isGrounded;
+			return true;
 		}
 	}
 
 	public struct Ray {
-		public Vector3 origin, direction;
-		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Vector3 origin;
+		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; }
 	}
 
 	public struct RaycastHit {
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Rigidbody rigidbody;
 	}
 
 	public struct ContactPoint {
-		public Vector3 point;
-		public Collider thisCollider, otherCollider;
+		public Collider otherCollider;
 	}
 
 	public class Collision {
-		public readonly Collider collider;
 		public readonly ContactPoint[] contacts;
-		public Collision (Collider other, params ContactPoint[] contacts) { collider = other; this.contacts = contacts; }
-		public GameObject gameObject { get { return collider.gameObject; } }
+		internal Collision (params ContactPoint[] contacts) { this.contacts = contacts; }
 	}
 
 	public static class Physics {
@@ -107,7 +100,7 @@ namespace UnityEngine {
 				}
 				if (near <= far && near > 0 && near <= maxDistance && near < best) {
 					best = near;
-					hitInfo = new RaycastHit { point = origin + d * near, distance = near, collider = box, rigidbody = box.GetComponentInParent<Rigidbody>() };
+					hitInfo = new RaycastHit { point = origin + d * near, collider = box, rigidbody = box.GetComponentInParent<Rigidbody>() };
 				}
 			}
 			return best != float.MaxValue;
