@@ -148,6 +148,13 @@ public class RideTests : World {
 		Assert.True(touchscreen.keyboardInput);
 		Engine.Step();
 		Assert.True(Player.transform.position.z > z);
+
+		// A resume within the half second keeps time going.
+		Key(KeyCode.Escape);
+		Frames(10);
+		Key(KeyCode.Escape);
+		Frames(30);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -185,10 +192,15 @@ public class RideTests : World {
 		if (ad != null) {
 			Assert.Equal(ad, Lines[0]);
 			Assert.True(bar.activeSelf);
+			// The ad shows for five seconds, paused or not, before the load.
+			Frames(290);
+			Assert.DoesNotContain(Lines, l => l.StartsWith("scene"));
+			Frames(20);
 		}
 		Assert.Equal(level, Engine.LoadedLevel);
 		Assert.Contains("scene " + level + " " + Application.loadedLevelName, Lines);
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(AudioListener.pause);
 	}
 
 	[Fact]

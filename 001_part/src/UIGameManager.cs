@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 public class UIGameManager : MonoBehaviour {
 
     public GameObject PauseMenu;
@@ -84,6 +85,8 @@ public class UIGameManager : MonoBehaviour {
 	{
         audio.PlayOneShot(ClickedSound);
 		
+		// A resume within the half second would otherwise still stop time.
+		CancelInvoke("stop");
 		Time.timeScale = 1;
 		Speed.SetActive (true);
 		Coin.SetActive (true);
@@ -112,14 +115,19 @@ public class UIGameManager : MonoBehaviour {
 	}
 	
 	
-	public void showAdCoroutine()
+	public IEnumerator showAdCoroutine(float delay)
 	{
+		// Waits in real time, as a pause may have stopped game time.
+		float end = Time.realtimeSinceStartup + delay;
+		while (Time.realtimeSinceStartup < end)
+			yield return null;
 		print ("showad call");
 		audio.PlayOneShot(ClickedSound);
 		Application.LoadLevel(Application.loadedLevelName);
-		// timeScale is static and survives the scene load, so this undoes a pause that set it to
-		// 0.
+		// timeScale and the listener's pause are static and survive the scene load, so this undoes
+		// a pause or a failure that set them.
 		Time.timeScale = 1;		
+		AudioListener.pause = false;
 	}
 	
 	
@@ -128,6 +136,7 @@ public class UIGameManager : MonoBehaviour {
         audio.PlayOneShot(ClickedSound);
         Application.LoadLevel(2);
 		Time.timeScale = 1;
+		AudioListener.pause = false;
 	}
 	
 	public void OnExit()
@@ -142,13 +151,17 @@ public class UIGameManager : MonoBehaviour {
 		LoadingBar.SetActive(true);
 		StartCoroutine("startScene",5f);
 	}
-	void startScene()
+	IEnumerator startScene(float delay)
 	{
+		float end = Time.realtimeSinceStartup + delay;
+		while (Time.realtimeSinceStartup < end)
+			yield return null;
 		print ("main menu scene");
 		audio.PlayOneShot(ClickedSound);
 		Application.LoadLevel(0);
-		// Undoes a pause here too, or the next scenes stand still.
+		// Undoes a pause here too, or the next scenes stand still and silent.
 		Time.timeScale = 1;
+		AudioListener.pause = false;
 	}
 	
 	

@@ -228,6 +228,7 @@ namespace UnityEngine {
 		}
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time)); }
+		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
 		public static void print (object message) { Debug.Log(message); }
 	}
