@@ -79,6 +79,10 @@ public class BikeSelectionTests : World {
 	public void TheCentreOpensTheUnlockDialogOrSwapsTheBike () {
 		Prefs("HarleyVRodDef=true", "HarleyVRodRed=false");
 		SelectionReady();
+		// With no bike picked, the current one rides off and in again.
+		ClickOn("CharacterBtn1");
+		Frames(250);
+		Assert.InRange(Find("HayabusaBike").transform.position.z, 9.8f, 10);
 		ClickOn("character2");
 		ClickOn("Character2Locked");
 		Engine.Step();
@@ -154,6 +158,9 @@ public class BikeSelectionTests : World {
 		SelectionReady();
 		Assert.InRange(Find("HayabusaBike").transform.position.z, 9.8f, 10);
 		Assert.Equal(18, Drawn("Frame1").screen.y, 0.5f);
+		ClickOn("CharacterBtn1");
+		Frames(250);
+		Assert.InRange(Find("HayabusaBike").transform.position.z, 9.8f, 10);
 		ClickOn("character2");
 		ClickOn("Character2Locked");
 		ClickOn("UnlockOff");

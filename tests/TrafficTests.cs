@@ -40,6 +40,14 @@ public class TrafficTests : World {
 		Assert.InRange(truck.eulerAngles.y, 355, 359.9f);
 		Assert.True(truck.position.x < 254);
 		Assert.True(car.animation["TyresRotation"].enabled);
+
+		// Switched off and reused ahead, it drives straight until it has covered the distance again.
+		Player.position = car.position + new Vector3(-20, 0, 16);
+		Engine.Step();
+		car.position = new Vector3(246, 0, Player.position.z + 100);
+		car.GetComponent<AccordAIScript>().setPosition(CarDirection.Right);
+		Frames(60);
+		Assert.Equal(246, car.position.x, 0.01f);
 		NoErrors();
 	}
 
@@ -158,6 +166,20 @@ public class TrafficTests : World {
 		Assert.Equal(0, right.FrontRightWheel.steerAngle);
 		Assert.Equal(0, t.rotation.y);
 
+		// Reused, it changes lanes again once it has covered the distance, and a slight overshoot
+		// past straight ends the turn.
+		t.position = new Vector3(246, 0, 200);
+		right.setPosition(CarDirection.Right);
+		Engine.Step();
+		Assert.Equal(0, right.FrontLeftWheel.steerAngle);
+		t.position = new Vector3(246, 0, 250);
+		Engine.Step();
+		Assert.Equal(0.5f, right.FrontLeftWheel.steerAngle, 0.001f);
+		t.position = new Vector3(259.1f, 0, 250);
+		t.rotation = Quaternion.Euler(0, -1, 0);
+		Engine.Step();
+		Assert.Equal(0, right.FrontLeftWheel.steerAngle);
+
 		right.gameObject.SetActive(false);
 		AccordAI_Script left = Car(250);
 		Engine.Step();
@@ -261,6 +283,18 @@ public class TrafficTests : World {
 		Assert.Equal(20, right.rigidbody.velocity.z);
 		Assert.Equal(20, trailer.transform.Find("truck_back").rigidbody.velocity.z);
 		Assert.Equal(150, right.BackLeftWheel.brakeTorque);
+
+		t.position = new Vector3(246, 0, 200);
+		right.setPosition(CarDirection.Right, null);
+		Engine.Step();
+		Assert.Equal(0, right.FrontLeftWheel.steerAngle);
+		t.position = new Vector3(246, 0, 250);
+		Engine.Step();
+		Assert.Equal(0.19f, right.FrontLeftWheel.steerAngle);
+		t.position = new Vector3(259.1f, 0, 250);
+		t.rotation = Quaternion.Euler(0, -1, 0);
+		Engine.Step();
+		Assert.Equal(0, right.FrontLeftWheel.steerAngle);
 
 		right.gameObject.SetActive(false);
 		TruckAI_Script left = Truck(250, CarDirection.Left, out trailer);

@@ -67,10 +67,10 @@ public class AccordAIScript : MonoBehaviour {
 	public virtual void Update () {
 
 		float elapsedTime = Time.time - LastNotedTime;
-		// Rounded to tenths, so any gap from 0.45 to 0.549 s counts as 0.5 and flips the
+		// Rounded to tenths, so a gap from 0.45 s on counts as 0.5 or more and flips the
 		// indicators, giving roughly a half-second blink.
 		elapsedTime = Mathf.Round (elapsedTime * 10) / 10;
-		if (elapsedTime == 0.5f) {
+		if (elapsedTime >= 0.5f) {
 			LastNotedTime = Time.time;
 			if (Indicators) {
 				if (carPosition == CarDirection.Static) {
@@ -180,6 +180,7 @@ public class AccordAIScript : MonoBehaviour {
 		if (!mTransform.gameObject.activeSelf)
 			mTransform.gameObject.SetActive (true);
 		turned = false;
+		startPoint = mTransform.position.z;
 		
 		SpeedAdded = false;
 		LastNotedTime = Time.time;

@@ -71,6 +71,8 @@ public class AccordAI_Script : MonoBehaviour {
 			{
 				FrontLeftWheel.motorTorque = inputTorque;
 				FrontRightWheel.motorTorque = inputTorque;
+				FrontLeftWheel.brakeTorque = 0;
+				FrontRightWheel.brakeTorque = 0;
 			}
 
 			else if (GetComponent<Rigidbody>().velocity.magnitude >= SpeedLimit)
@@ -157,6 +159,8 @@ public class AccordAI_Script : MonoBehaviour {
 		// Reset zeroes the torque first, so 50 must be restored afterwards.
 		Reset ();
 		inputTorque = 50;
+		turned = false;
+		startPoint = _transform.position.z;
 		carPosition = position;
 		if (!gameObject.activeSelf)
 			gameObject.SetActive (true);
@@ -183,10 +187,10 @@ public class AccordAI_Script : MonoBehaviour {
 					if (disInPer <= 5)
 					{
 						// eulerAngles.y is reported in the range 0 to 360, so this lower bound
-						// always holds.
+						// always holds, and a slight overshoot past straight reads just under 360.
 						if (_transform.eulerAngles.y >= -2)
 						{
-							if (_transform.eulerAngles.y <= 2)
+							if (_transform.eulerAngles.y <= 2 || _transform.eulerAngles.y >= 358)
 							{		
 								turned = true;
 								inputSteer = 0;

@@ -417,7 +417,7 @@ public class BikeAnimation : MonoBehaviour {
 			GUI.DrawTexture(new Rect(0.1f * _groupWidth2, 0.12f * _groupWidth2, 0.047f * _groupWidth2, 0.07f * _groupWidth2), DollarSignTex);
 	
 			// score texts
-			GUI.Label(new Rect(0.16f * _groupWidth, 0.12f * _groupWidth, 0.1f * _groupWidth2, 0.07f * _groupWidth2), DollarsToUnlock, SelMenuGUI);
+			GUI.Label(new Rect(0.16f * _groupWidth2, 0.12f * _groupWidth2, 0.1f * _groupWidth2, 0.07f * _groupWidth2), DollarsToUnlock, SelMenuGUI);
 		}
 		
 		// Previous scene button
@@ -651,7 +651,7 @@ public class BikeAnimation : MonoBehaviour {
 			
 			TyreRotationSpeed = 10;
 			
-			if(mTransform.gameObject.name == "HayabusaBike"){
+			if(mTransform.gameObject.name == "HayabusaBike" || mTransform.gameObject.name == "HayabusaBikeBlue"){
 				mTransform.animation.Play("RearWheeling");
 				TmCharacter.animation.Play("RearWheelingUp");
 				foreach (AnimationState state in mTransform.animation) {
@@ -668,7 +668,8 @@ public class BikeAnimation : MonoBehaviour {
 				NextBike = false;
 				mTransform.position = new Vector3(mTransform.position.x, mTransform.position.y, (FirstPos.transform.position.z + 4) );
 				mTransform.gameObject.SetActive(false);
-				setGameObjects(NextSelectedBike);
+				// With no bike picked yet, the current one rides in again.
+				setGameObjects(NextSelectedBike ?? GameControl.PlayerBike);
 				FrontWheelingAnimPlayed = false;
                 RearWheelingAnimPlayed = false;
 			}

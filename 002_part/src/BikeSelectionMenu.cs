@@ -689,7 +689,7 @@ public class BikeSelectionMenu : MonoBehaviour {
 		if(NextBike)
 		{
 			TyreRotationSpeed = 10;
-			if(mTransform.gameObject.name == "HayabusaBike")
+			if(mTransform.gameObject.name == "HayabusaBike" || mTransform.gameObject.name == "HayabusaBikeBlue")
 			{
 				mTransform.animation.Play("RearWheeling");
 				TmCharacter.animation.Play("RearWheelingUp");
@@ -712,7 +712,8 @@ public class BikeSelectionMenu : MonoBehaviour {
 				startPos.z = FirstPos.transform.position.z + 4;
 				mTransform.position = startPos;
 				mTransform.gameObject.SetActive(false);	
-				setGameObjects(NextSelectedBike);
+				// With no bike picked yet, the current one rides in again.
+				setGameObjects(NextSelectedBike ?? GameControl.PlayerBike);
 				FrontWheelingAnimPlayed = false;
 				RearWheelingAnimPlayed = false;
 			}

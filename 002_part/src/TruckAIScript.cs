@@ -66,10 +66,10 @@ public class TruckAIScript : MonoBehaviour {
 	public virtual void Update () {
 
 		var elapsedTime = Time.time - LastNotedTime;
-		// Rounded to tenths, so any gap from 0.45 to 0.549 s counts as 0.5, giving about a
+		// Rounded to tenths, so a gap from 0.45 s on counts as 0.5 or more, giving about a
 		// half-second blink.
 		elapsedTime = Mathf.Round (elapsedTime * 10) / 10;
-		if (elapsedTime == 0.5f) {
+		if (elapsedTime >= 0.5f) {
 			LastNotedTime = Time.time;
 			if (Indicators) {
 				if (carPosition == CarDirection.Static) {
@@ -179,6 +179,7 @@ public class TruckAIScript : MonoBehaviour {
 		if (!mTransform.gameObject.activeSelf)
 			mTransform.gameObject.SetActive (true);
 		turned = false;
+		startPoint = mTransform.position.z;
 		
 		SpeedAdded = false;
 		LastNotedTime = Time.time;

@@ -46,7 +46,8 @@ public class TruckAI_Script : MonoBehaviour
 		Vector3 centerOfMass = rigidbody.centerOfMass;
 		centerOfMass.y = CoM;
 		rigidbody.centerOfMass = centerOfMass;
-		// startPoint is set only here, so distanceCovered counts from the z position at Start.
+		// startPoint is set here and by setPosition, so distanceCovered counts from the z position
+		// at Start or at the last reuse.
 		startPoint = _transform.position.z;
 		
 		// Update reads bike every frame, so a bike with this name must exist when Start runs.
@@ -205,6 +206,8 @@ public class TruckAI_Script : MonoBehaviour
 		if (!TruckTrailer.gameObject.activeSelf)
 			TruckTrailer.gameObject.SetActive (true);
 		Reset ();
+		turned = false;
+		startPoint = _transform.position.z;
 		TotalDistanceRight = Mathf.Abs (TrackRightPos - _transform.position.x);
 		TotalDistanceLeft = Mathf.Abs (TrackLeftPos - _transform.position.x);
 		carPosition = position;
@@ -240,7 +243,8 @@ public class TruckAI_Script : MonoBehaviour
 					if (disInPer <= 5) {
 						if (_transform.eulerAngles.y >= -2) {
 													
-							if (_transform.eulerAngles.y <= 2) {
+							// Just under 360 is a slight overshoot past straight.
+							if (_transform.eulerAngles.y <= 2 || _transform.eulerAngles.y >= 358) {
 								
 								turned = true;
 								inputSteer = 0;
