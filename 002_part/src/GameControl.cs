@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class GameControl
@@ -45,7 +44,7 @@ public class GameControl
 
     public static GameControl GetInstance()
     {
-        if (RuntimeServices.EqualityOperator(instance, null))
+        if (instance == null)
             instance = new GameControl();
 
         return instance;
