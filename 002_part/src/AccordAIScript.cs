@@ -122,18 +122,16 @@ public class AccordAIScript : MonoBehaviour {
 					NavigateToLeft ();
 					break;
 				case CarDirection.Normal:
-					int y=0;
-					Quaternion c=mTransform.rotation;
+					Quaternion rotation=mTransform.rotation;
 					// Sets the raw quaternion y component to zero, not the Euler yaw angle.
-					c.y=y;
-					mTransform.rotation=c;					
+					rotation.y=0;
+					mTransform.rotation=rotation;					
 					break;
 				}
 			} else {
-				int y=0;
-				Quaternion c=mTransform.rotation;
-				c.y=y;
-				mTransform.rotation=c;			
+				Quaternion rotation=mTransform.rotation;
+				rotation.y=0;
+				mTransform.rotation=rotation;			
 
 			}
 

@@ -54,11 +54,10 @@ public class AccordAI_Script : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		int w1=0;
-		Quaternion w2=_transform.rotation;
+		Quaternion currentRotation=_transform.rotation;
 		// Zeroes the raw quaternion z component every frame.
-		w2.z=w1;
-		_transform.rotation = w2;
+		currentRotation.z=0;
+		_transform.rotation = currentRotation;
 
 
 		if (carPosition == CarDirection.Static) {
@@ -96,19 +95,17 @@ public class AccordAI_Script : MonoBehaviour {
 					StartCoroutine(NavigateToLeft ());
 					break;
 				case CarDirection.Normal:
-					int y=0;
-					Quaternion x=_transform.rotation;
-					x.y=y;
-					_transform.rotation=x;
+					Quaternion rotation=_transform.rotation;
+					rotation.y=0;
+					_transform.rotation=rotation;
 					FrontLeftWheel.steerAngle = 0;
 					FrontRightWheel.steerAngle = 0;
 					break;
 				}
 			} else {
-				int y1=0;
-				Quaternion c1=_transform.rotation;
-				c1.y=y1;
-				_transform.rotation=c1;
+				Quaternion rotation=_transform.rotation;
+				rotation.y=0;
+				_transform.rotation=rotation;
 
 				FrontLeftWheel.steerAngle = 0;
 				FrontRightWheel.steerAngle = 0;
@@ -195,10 +192,9 @@ public class AccordAI_Script : MonoBehaviour {
 								turned = true;
 								inputSteer = 0;
 								
-								int y=0;
-								Quaternion x=transform.rotation;
-								x.y=y;
-								transform.rotation=x;
+								Quaternion rotation=transform.rotation;
+								rotation.y=0;
+								transform.rotation=rotation;
 							}
 						}
 					}
@@ -236,10 +232,9 @@ public class AccordAI_Script : MonoBehaviour {
 							turned = true;
 							inputSteer = 0;
 
-							int y=0;
-							Quaternion x=transform.rotation;
-							x.y=y;
-							transform.rotation=x;
+							Quaternion rotation=transform.rotation;
+							rotation.y=0;
+							transform.rotation=rotation;
 						}
 					}
 				}

@@ -123,18 +123,16 @@ public class TruckAIScript : MonoBehaviour {
 					break;
 				case CarDirection.Normal:
 					
-					int y=0;
-					Quaternion x=mTransform.rotation;
+					Quaternion rotation=mTransform.rotation;
 					// Zeroes the raw quaternion y component, not the Euler yaw.
-					x.y=y;
-					mTransform.rotation=x;
+					rotation.y=0;
+					mTransform.rotation=rotation;
 					break;
 				}
 			} else {
-				int y=0;
-				Quaternion x=mTransform.rotation;
-				x.y=y;
-				mTransform.rotation=x;
+				Quaternion rotation=mTransform.rotation;
+				rotation.y=0;
+				mTransform.rotation=rotation;
 			}
 		}
 		

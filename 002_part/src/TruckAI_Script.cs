@@ -56,10 +56,9 @@ public class TruckAI_Script : MonoBehaviour
 
 	public void Update ()
 	{
-		int z = 0;
 		Quaternion currentRotation = _transform.rotation;
 		// Zeroes the raw quaternion z component, not a roll angle in degrees.
-		currentRotation.z = z;
+		currentRotation.z = 0;
 		_transform.rotation = currentRotation;
 		
 		// Static needs TruckTrailer, which setPosition assigns.
@@ -108,49 +107,43 @@ public class TruckAI_Script : MonoBehaviour
 					NavigateToLeft ();
 					break;
 				case CarDirection.Normal:
-					int y = 0;
 					Quaternion currentRot = transform.rotation;
-					currentRot.y = y;
+					currentRot.y = 0;
 					transform.rotation = currentRot;
 					FrontLeftWheel.steerAngle = 0;
 					FrontRightWheel.steerAngle = 0;
 					break;
 				}
 			} else {
-				int y = 0;
 				Quaternion currentRot = _transform.rotation;
-				currentRot.y = y;
+				currentRot.y = 0;
 				_transform.rotation = currentRot;
 				FrontLeftWheel.steerAngle = 0;
 				FrontRightWheel.steerAngle = 0;
 			}
 			
-			int x = 0;
 			Quaternion currentloc = _transform.localRotation;
 			
-			currentloc.x = x;
+			currentloc.x = 0;
 			
 			_transform.localRotation = currentloc;
 			
-			int z1 = 0;
 			
 			Quaternion currentlocz = _transform.localRotation;
-			currentlocz.z = z1;
+			currentlocz.z = 0;
 			
 			_transform.localRotation = currentlocz;
 			
-			int x1 = 0;
 			Quaternion currentlocT = TmTruckBack.localRotation;
 						
-			currentlocT.x = x1;
+			currentlocT.x = 0;
 						
 			TmTruckBack.localRotation = currentlocT;
 						
 						
-			int z2 = 0;
 			Quaternion currentloczT = TmTruckBack.localRotation;
 						
-			currentloczT.z = z2;
+			currentloczT.z = 0;
 						
 			TmTruckBack.localRotation = currentloczT;
 			
@@ -248,15 +241,13 @@ public class TruckAI_Script : MonoBehaviour
 								
 								turned = true;
 								inputSteer = 0;
-								int a = 0;
-								Quaternion c = transform.rotation;
-								c.y = a;
-								transform.rotation = c;
+								Quaternion rotation = transform.rotation;
+								rotation.y = 0;
+								transform.rotation = rotation;
 								
-								int h = 0;
-								Quaternion s = TruckTrailer.transform.rotation;
-								s.y = h;
-								TruckTrailer.transform.rotation = s;
+								Quaternion trailerRotation = TruckTrailer.transform.rotation;
+								trailerRotation.y = 0;
+								TruckTrailer.transform.rotation = trailerRotation;
 							}
 						}
 					}
@@ -292,10 +283,9 @@ public class TruckAI_Script : MonoBehaviour
 							if (transform.eulerAngles.y <= 359.9f) {
 								turned = true;
 								inputSteer = 0;
-								int a = 0;
-								Quaternion c = transform.rotation;
-								c.y = a;
-								transform.rotation = c;
+								Quaternion rotation = transform.rotation;
+								rotation.y = 0;
+								transform.rotation = rotation;
 							}
 						}
 					}
