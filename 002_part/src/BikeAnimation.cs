@@ -173,37 +173,37 @@ public class BikeAnimation : MonoBehaviour {
 		UnlockDlgTex = Resources.Load("UnlockBg") as Texture;
 		
 		// button styles
-		Char1BtnStyle.normal.background = (Resources.Load("character1") as Texture) as Texture2D;
-		Char1BtnStyle.hover.background = (Resources.Load("character1On") as Texture) as Texture2D;
-		Char1BtnStyle.active.background = (Resources.Load("character1On") as Texture) as Texture2D;
+		Char1BtnStyle.normal.background = Resources.Load("character1") as Texture2D;
+		Char1BtnStyle.hover.background = Resources.Load("character1On") as Texture2D;
+		Char1BtnStyle.active.background = Resources.Load("character1On") as Texture2D;
 		
-		Char2BtnStyle.normal.background = (Resources.Load("character2") as Texture) as Texture2D;
-		Char2BtnStyle.hover.background = (Resources.Load("character2On") as Texture) as Texture2D;
-		Char2BtnStyle.active.background = (Resources.Load("character2On") as Texture) as Texture2D;
+		Char2BtnStyle.normal.background = Resources.Load("character2") as Texture2D;
+		Char2BtnStyle.hover.background = Resources.Load("character2On") as Texture2D;
+		Char2BtnStyle.active.background = Resources.Load("character2On") as Texture2D;
 		
-		Char3BtnStyle.normal.background = (Resources.Load("character3") as Texture) as Texture2D;
-		Char3BtnStyle.hover.background = (Resources.Load("character3On") as Texture) as Texture2D;
-		Char3BtnStyle.active.background = (Resources.Load("character3On") as Texture) as Texture2D;
+		Char3BtnStyle.normal.background = Resources.Load("character3") as Texture2D;
+		Char3BtnStyle.hover.background = Resources.Load("character3On") as Texture2D;
+		Char3BtnStyle.active.background = Resources.Load("character3On") as Texture2D;
 		
-		Char4BtnStyle.normal.background = (Resources.Load("character4") as Texture) as Texture2D;
-		Char4BtnStyle.hover.background = (Resources.Load("character4On") as Texture) as Texture2D;
-		Char4BtnStyle.active.background = (Resources.Load("character4On") as Texture) as Texture2D;
+		Char4BtnStyle.normal.background = Resources.Load("character4") as Texture2D;
+		Char4BtnStyle.hover.background = Resources.Load("character4On") as Texture2D;
+		Char4BtnStyle.active.background = Resources.Load("character4On") as Texture2D;
 		
-		BackBtnStyle.normal.background = (Resources.Load("ButtonBackOff") as Texture) as Texture2D;
-		BackBtnStyle.hover.background = (Resources.Load("ButtonBackOn") as Texture) as Texture2D;
-		BackBtnStyle.active.background = (Resources.Load("ButtonBackOn") as Texture) as Texture2D;
+		BackBtnStyle.normal.background = Resources.Load("ButtonBackOff") as Texture2D;
+		BackBtnStyle.hover.background = Resources.Load("ButtonBackOn") as Texture2D;
+		BackBtnStyle.active.background = Resources.Load("ButtonBackOn") as Texture2D;
 		
-		PlayBtnStyle.normal.background = (Resources.Load("ButtonPlayOff") as Texture) as Texture2D;
-		PlayBtnStyle.hover.background = (Resources.Load("ButtonPlayOn") as Texture) as Texture2D;
-		PlayBtnStyle.active.background = (Resources.Load("ButtonPlayOn") as Texture) as Texture2D;
+		PlayBtnStyle.normal.background = Resources.Load("ButtonPlayOff") as Texture2D;
+		PlayBtnStyle.hover.background = Resources.Load("ButtonPlayOn") as Texture2D;
+		PlayBtnStyle.active.background = Resources.Load("ButtonPlayOn") as Texture2D;
 		
-		UnlockBtnStyle.normal.background = (Resources.Load("UnlockOff") as Texture) as Texture2D;
-		UnlockBtnStyle.hover.background = (Resources.Load("UnlockOn") as Texture) as Texture2D;
-		UnlockBtnStyle.active.background = (Resources.Load("UnlockOn") as Texture) as Texture2D;
+		UnlockBtnStyle.normal.background = Resources.Load("UnlockOff") as Texture2D;
+		UnlockBtnStyle.hover.background = Resources.Load("UnlockOn") as Texture2D;
+		UnlockBtnStyle.active.background = Resources.Load("UnlockOn") as Texture2D;
 		
-		CancelBtnStyle.normal.background = (Resources.Load("CancelOff") as Texture) as Texture2D;
-		CancelBtnStyle.hover.background = (Resources.Load("CancelOn") as Texture) as Texture2D;
-		CancelBtnStyle.active.background = (Resources.Load("CancelOn") as Texture) as Texture2D;
+		CancelBtnStyle.normal.background = Resources.Load("CancelOff") as Texture2D;
+		CancelBtnStyle.hover.background = Resources.Load("CancelOn") as Texture2D;
+		CancelBtnStyle.active.background = Resources.Load("CancelOn") as Texture2D;
 		
 		// circular menu rect
 		CircleMenuRect = new LTRect(0.61f*w, 0.12f*h, 0.42f*w, 0.42f*w);
@@ -240,22 +240,22 @@ public class BikeAnimation : MonoBehaviour {
 		isBikeLocked = false;
 		
 		if(character == "HayabusaBike"){
-			SelectCharBtnStyle.normal.background = (Resources.Load("CharacterBtn1") as Texture) as Texture2D;
-			SelectCharBtnStyle.hover.background = (Resources.Load("CharacterBtn1On") as Texture) as Texture2D;
-			SelectCharBtnStyle.active.background = (Resources.Load("CharacterBtn1On") as Texture) as Texture2D;
+			SelectCharBtnStyle.normal.background = Resources.Load("CharacterBtn1") as Texture2D;
+			SelectCharBtnStyle.hover.background = Resources.Load("CharacterBtn1On") as Texture2D;
+			SelectCharBtnStyle.active.background = Resources.Load("CharacterBtn1On") as Texture2D;
 			BikeTitle = "Suzuki Hayabusa White";
 			ProgressTex = Resources.Load("Progress1") as Texture;
 		}else if(character == "HarleyVRodDef"){
 			if(PlayerPrefs.GetString(GameControl.HARLEY_DEF_LOCKED_KEY) == "true"){
 				isBikeLocked = true;
 				DollarsToUnlock = "600";
-				SelectCharBtnStyle.normal.background = (Resources.Load("Character2Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("Character2Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("Character2Locked") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("Character2Locked") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("Character2Locked") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("Character2Locked") as Texture2D;
 			}else{
-				SelectCharBtnStyle.normal.background = (Resources.Load("CharacterBtn2") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("CharacterBtn2On") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("CharacterBtn2On") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("CharacterBtn2") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("CharacterBtn2On") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("CharacterBtn2On") as Texture2D;
 			}
 			BikeTitle = "Harley Davidson VRod";
 			ProgressTex = Resources.Load("Progress2") as Texture;
@@ -263,13 +263,13 @@ public class BikeAnimation : MonoBehaviour {
 			if(PlayerPrefs.GetString(GameControl.HAYABUSA_BLUE_LOCKED_KEY) == "true"){
 				isBikeLocked = true;
 				DollarsToUnlock = "1100";
-				SelectCharBtnStyle.normal.background = (Resources.Load("Character3Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("Character3Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("Character3Locked") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("Character3Locked") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("Character3Locked") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("Character3Locked") as Texture2D;
 			}else{
-				SelectCharBtnStyle.normal.background = (Resources.Load("CharacterBtn3") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("CharacterBtn3On") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("CharacterBtn3On") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("CharacterBtn3") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("CharacterBtn3On") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("CharacterBtn3On") as Texture2D;
 			}
 			BikeTitle = "Suzuki Hayabusa Blue";
 			ProgressTex = Resources.Load("Progress1") as Texture;
@@ -277,13 +277,13 @@ public class BikeAnimation : MonoBehaviour {
 			if(PlayerPrefs.GetString(GameControl.HARLEY_RED_LOCKED_KEY) == "true"){
 				isBikeLocked = true;
 				DollarsToUnlock = "800";
-				SelectCharBtnStyle.normal.background = (Resources.Load("Character4Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("Character4Locked") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("Character4Locked") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("Character4Locked") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("Character4Locked") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("Character4Locked") as Texture2D;
 			}else{
-				SelectCharBtnStyle.normal.background = (Resources.Load("CharacterBtn4") as Texture) as Texture2D;
-				SelectCharBtnStyle.hover.background = (Resources.Load("CharacterBtn4On") as Texture) as Texture2D;
-				SelectCharBtnStyle.active.background = (Resources.Load("CharacterBtn4On") as Texture) as Texture2D;
+				SelectCharBtnStyle.normal.background = Resources.Load("CharacterBtn4") as Texture2D;
+				SelectCharBtnStyle.hover.background = Resources.Load("CharacterBtn4On") as Texture2D;
+				SelectCharBtnStyle.active.background = Resources.Load("CharacterBtn4On") as Texture2D;
 			}
 			BikeTitle = "Harley Davidson VRod";
 			ProgressTex = Resources.Load("Progress2") as Texture;

@@ -76,22 +76,20 @@ public class CameraSmoothFollow : MonoBehaviour
         else
             transform.position = target.position;
 
-        object xRotation = null;
+        Quaternion xRotation;
         if (target.gameObject.name == "HayabusaFemaleRagdoll(Clone)" || target.gameObject.name == "HayabusaRagdoll(Clone)" || target.gameObject.name == "OutlawBikerRagdoll(Clone)" || target.gameObject.name == "OutlawHelmetRagdoll(Clone)")
         {
             // Puts the camera 5 back in z and 10 up from the hips, easing toward a 70 degree
             // downward pitch.
-            float newZpos = transform.position.z - 5;
             Vector3 newZVector3 = transform.position;
-            newZVector3.z = newZpos;
+            newZVector3.z -= 5;
             transform.position = newZVector3;
-            float newYpos = transform.position.y + 10;
             Vector3 newYVector3 = transform.position;
-            newYVector3.y = newYpos;
+            newYVector3.y += 10;
             transform.position = newYVector3;
 			xRotation = Quaternion.AngleAxis(70, Vector3.right);
 
-            transform.rotation = Quaternion.Slerp(transform.rotation, (Quaternion)xRotation, Time.deltaTime * 1.0f);
+            transform.rotation = Quaternion.Slerp(transform.rotation, xRotation, Time.deltaTime * 1.0f);
         }
         else
         {

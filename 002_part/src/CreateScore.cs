@@ -3,11 +3,6 @@ using System;
 [System.Serializable]
 public class CreateScore : MonoBehaviour
 {
-	
-	public CreateScore ()
-	{
-	}
-	
 	// Use this for initialization
 	public virtual void Start ()
 	{
@@ -18,10 +13,6 @@ public class CreateScore : MonoBehaviour
 	public virtual void SendScore ()
 	{
 		
-	}
-	
-	public virtual void Main ()
-	{
 	}
 	
 }

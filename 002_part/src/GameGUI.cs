@@ -176,9 +176,8 @@ public class GameGUI : MonoBehaviour
 
 
 
-        float alpha = 1.0F;
         Color backup_color = GUI.color;
-        backup_color.a = alpha;
+        backup_color.a = 1.0F;
         GUI.color = backup_color;
 
         // The run ends when the level fails.

@@ -192,12 +192,11 @@ public class MainMenuScript : MonoBehaviour
 			GameControl.GetInstance().VolumeOn = false;
 		}
 
-		float a = 1.0f;
 		Color c = GUI.color;
-		c.a = a;
+		c.a = 1.0f;
 		GUI.color = c;
 		GUI.BeginGroup(ButtonBackgroundRect.rect);
-			GUI.DrawTexture(PlayBtnBackgroundRect.rect, (Texture)PlayBtnBackgroundStyle);		
+			GUI.DrawTexture(PlayBtnBackgroundRect.rect, PlayBtnBackgroundStyle);		
 			
 			if (GUI.Button (PlayBtnRect.rect, " ", PlayBtnStyle)) {
 				this.audio.Play ();
@@ -254,9 +253,5 @@ public class MainMenuScript : MonoBehaviour
 			// This centres the label. With w=1000 and h=600 the box is 300x100 at (350, 250). Its
 			// height follows the width, not the height.
 			GUI.Label(new Rect(0.5f*w - (0.3f*w) * 0.5f, 0.5f*h - (0.1f*w) * 0.5f, 0.3f*w, 0.1f*w), "Loading...", this.MainGUI);
-	}
-
-	public virtual void Main ()
-	{
 	}
 }

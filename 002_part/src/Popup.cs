@@ -25,20 +25,14 @@ public class Popup : MonoBehaviour
 		
 		// Animate Popup ---------------
 		
-		float  a = ((this.transform.position.y + 0.02f));
 		Vector3 position = this.transform.position;
-		position.y = a;
+		position.y += 0.02f;
 		this.transform.position = position;
 		
 		// The fade is per frame, so at 60 fps alpha drops by 1.0 in about 0.83 s, which is before
 		// the lifetime ends.
-		float c = ((this.GetComponent<Renderer>().material.color.a) - 0.02f);
 		Color color = this.GetComponent<Renderer>().material.color;
-		color.a = c;
+		color.a -= 0.02f;
 		this.GetComponent<Renderer>().material.color = color;
-	}
-
-	public virtual void Main ()
-	{
 	}
 }

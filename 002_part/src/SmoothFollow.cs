@@ -91,9 +91,5 @@ public class SmoothFollow : MonoBehaviour
 
 			
 	}
-
-	public virtual void Main ()
-	{
-	}
 	
 }

@@ -3,13 +3,6 @@ using System;
 [System.Serializable]
 public class rotationc : MonoBehaviour
 {
-	
-	
-		
-	public rotationc ()
-	{
-	}
-	
 	// Use this for initialization
 	public virtual void Start ()
 	{
@@ -21,9 +14,5 @@ public class rotationc : MonoBehaviour
 		// The world rotation is reset every frame, so this object stays upright even when its
 		// parent turns.
 		this.transform.rotation = Quaternion.identity;
-	}
-
-	public virtual void Main ()
-	{
 	}
 }
