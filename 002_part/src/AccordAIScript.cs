@@ -199,16 +199,16 @@ public class AccordAIScript : MonoBehaviour {
 		// Percentage of the lateral distance still to go. For example, 7 left of 10 gives 70.
 		int disInPer = ((int)Mathf.Abs(distance * 100 / TotalDistanceRight));
 
-		Quaternion UP = mTransform.rotation;
+		Quaternion rotation = mTransform.rotation;
 		
-		Vector3 Euler = UP.eulerAngles;
+		Vector3 Euler = rotation.eulerAngles;
 		
 		// Applies the yaw computed on the previous call, so the turn lags one frame behind
 		// disInPer.
 		Euler.y=rotationValue;
 		
-		UP.eulerAngles=Euler;
-		mTransform.rotation=UP;
+		rotation.eulerAngles=Euler;
+		mTransform.rotation=rotation;
 		
 		if (disInPer > 1) {
 
@@ -241,15 +241,15 @@ public class AccordAIScript : MonoBehaviour {
 
 		int disInPer = ((int)Mathf.Abs(distance * 100 / TotalDistanceLeft));
 
-		Quaternion UP = mTransform.rotation;
+		Quaternion rotation = mTransform.rotation;
 		
-		Vector3 Euler = UP.eulerAngles;
+		Vector3 Euler = rotation.eulerAngles;
 		
 		// The yaw is negated for the left turn.
 		Euler.y=-rotationValue;
 		
-		UP.eulerAngles=Euler;
-		mTransform.rotation=UP;
+		rotation.eulerAngles=Euler;
+		mTransform.rotation=rotation;
 		
 		if (disInPer > 1) {
 

@@ -116,10 +116,10 @@ public class AccordAI_Script : MonoBehaviour {
 			FrontRightWheel.steerAngle = 5 * inputSteer;
 
 			//If any other object (es. Car) comes in front of AI car, the car will brake.
-			var fwd = new Vector3(_transform.position.x,_transform.position.y+2,_transform.position.z+7);
-			var ray = new Ray(fwd, _transform.TransformDirection(Vector3.forward));
+			var origin = new Vector3(_transform.position.x,_transform.position.y+2,_transform.position.z+7);
+			var ray = new Ray(origin, _transform.TransformDirection(Vector3.forward));
 			
-			if (Physics.Raycast (fwd, _transform.TransformDirection(Vector3.forward), out hit, 50)) {
+			if (Physics.Raycast (origin, _transform.TransformDirection(Vector3.forward), out hit, 50)) {
 				Debug.DrawLine(ray.origin, hit.point);
 				// Brakes only for colliders named Collider1 or Collider2.
 				if (hit.collider.gameObject.name == "Collider1" || hit.collider.gameObject.name == "Collider2") {

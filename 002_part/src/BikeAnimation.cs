@@ -731,8 +731,8 @@ public class BikeAnimation : MonoBehaviour {
 
         string targetName = target.gameObject.name;
         if (targetName == "HayabusaBike" || targetName == "HarleyVRodDef" || targetName == "HayabusaBikeBlue" || targetName == "HarleyVRodRed"){
-			Quaternion lookOnLook = Quaternion.LookRotation(target.position - transform.position);
-        	transform.rotation = Quaternion.Slerp(transform.rotation, lookOnLook, Time.deltaTime * 5f);
+			Quaternion lookRotation = Quaternion.LookRotation(target.position - transform.position);
+        	transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 5f);
  	
 			if(StartCameraRotation){
             	transform.LookAt(new Vector3(target.position.x, target.position.y + 1, target.position.z));

@@ -78,10 +78,10 @@ public class GameControl
 
 	public bool VolumeOn;
 	
-	public static void SetSpeedLimits(float SpeedLimit){
+	public static void SetSpeedLimits(float speedIncrease){
 		// Adds only while below TopSpeed, so the last step can overshoot: 230 plus 20 gives 250.
 		if(Speed < TopSpeed)
-			Speed+= SpeedLimit;
+			Speed+= speedIncrease;
 	}
 	
 	/// <summary>

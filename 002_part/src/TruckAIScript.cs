@@ -199,16 +199,16 @@ public class TruckAIScript : MonoBehaviour {
 		// gives 25.
 		int disInPer = ((int)Mathf.Abs(distance * 100 / TotalDistanceRight));
 
-		Quaternion UP = mTransform.rotation;
+		Quaternion rotation = mTransform.rotation;
 		
 		/*****Now calculating Euler angles from the change in quaternions******/
-		Vector3 Euler = UP.eulerAngles;
+		Vector3 Euler = rotation.eulerAngles;
 		// Uses the previous call's rotationValue, so the yaw trails disInPer by one frame.
 		Euler.y = rotationValue;
 		
 		/**Now converting Euler angles back to the quaternion*****/
-		UP.eulerAngles=Euler;
-		mTransform.rotation=UP;
+		rotation.eulerAngles=Euler;
+		mTransform.rotation=rotation;
 		
 		if (disInPer > 1) {
 
@@ -239,15 +239,15 @@ public class TruckAIScript : MonoBehaviour {
 		
 		int disInPer = ((int)Mathf.Abs(distance * 100 / TotalDistanceLeft));
 
-		Quaternion UP = mTransform.rotation;
+		Quaternion rotation = mTransform.rotation;
 		
 		/*****Now calculating Euler angles from the change in quaternions******/
-		Vector3 Euler = UP.eulerAngles;
+		Vector3 Euler = rotation.eulerAngles;
 		Euler.y = -rotationValue;
 		
 		/**Now converting Euler angles back to the quaternion*****/
-		UP.eulerAngles=Euler;
-		mTransform.rotation=UP;
+		rotation.eulerAngles=Euler;
+		mTransform.rotation=rotation;
 		
 		if (disInPer > 1) {
 
